@@ -17,7 +17,7 @@ namespace Calvevia.Games.PinoyMegaQuiz2
 		public Button btnContinue { get { return transform.GetChild(0).GetChild(2).GetComponent<Button>(); } }
 		public Button btnTryAgain { get { return transform.GetChild(0).GetChild(3).GetComponent<Button>(); } }
 
-		public void Show(bool show, bool isCorrect, string correctAnswer) {
+		public void Show(bool show, bool isCorrect, string correctAnswer = "") {
 
 			// The popup is activated before the trigger is set, because an Animator on an inactive
 			// object would not play it.

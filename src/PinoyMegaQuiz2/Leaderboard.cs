@@ -64,9 +64,9 @@ namespace Calvevia.Games.PinoyMegaQuiz2
 			// Parse the scores data from the raw result
 			lbData = JsonMapper.ToObject<LbData>(result.RawResult);
 
-			lbData.data.OrderByDescending (t => t.score);
+			lbData.data = lbData.data.OrderByDescending (t => t.score).ToList ();
 
-			// Ranks are 1-based in list order, so the first entry gets rank 1.
+			// Ranks are 1-based in score order, so the highest score gets rank 1.
 			for (int i = 0; i < lbData.data.Count; i++) {
 				lbData.data [i].rank = i + 1;
 				AddEntry (lbData.data [i]);

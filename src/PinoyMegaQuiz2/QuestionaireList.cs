@@ -55,8 +55,8 @@ namespace Calvevia.Games.PinoyMegaQuiz2
 		}
 
 		/// <summary>
-		/// Puts used questions back. When the pool is non-empty the used list is cleared. In the
-		/// empty case it is not cleared, so a later Reset can add them again.
+		/// Puts used questions back and clears the used list, so a later Reset does not add them
+		/// again.
 		/// </summary>
 		public void Reset() {
 			if (questionaires.Count > 0) {
@@ -64,6 +64,7 @@ namespace Calvevia.Games.PinoyMegaQuiz2
 				usedQuestionaires.Clear ();
 			} else {
 				questionaires.InsertRange (questionaires.Count, usedQuestionaires);
+				usedQuestionaires.Clear ();
 			}
 		}
 	}
