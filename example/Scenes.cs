@@ -97,6 +97,7 @@ public static class Scenes
 
 	public static void Stories()
 	{
+		// The main menu finds an active AdManager, and the reader, inactive there, keeps its own.
 		new GameObject("AdManager").AddComponent<AdManager>();
 		var mainMenu = new GameObject("MainMenu").AddComponent<MainMenu>();
 		mainMenu.gameObject.AddComponent<FbManager>();

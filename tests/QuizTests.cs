@@ -28,13 +28,21 @@ public class QuizTests : SceneTest
 		Click("Yes");
 	}
 
-	/// <summary>Hints and skips alternate until no hint is left, on the fourth question.</summary>
-	static void UseUpHints()
+	/// <summary>A hint, then a skip to the next question, count times.</summary>
+	static void UseHints(int count)
 	{
-		for (int i = 0; i < 3; i++) {
+		for (int i = 0; i < count; i++) {
 			Click("btnHint");
 			Click("btnSkip");
 		}
+	}
+
+	static void AssertNewGame()
+	{
+		Assert.Contains("LEVEL: 1", Screen);
+		Assert.Contains("SCORE: 0", Screen);
+		Assert.Contains("[btnHint] 3", Screen);
+		Assert.Contains("[btnSkip] 3", Screen);
 	}
 
 	[Fact]
@@ -42,10 +50,7 @@ public class QuizTests : SceneTest
 	{
 		var question = Current;
 		for (int i = 0; i < 4; i++) Assert.Contains("[" + letters[i] + "] " + letters[i] + "." + question.choices[i], Screen);
-		Assert.Contains("LEVEL: 1", Screen);
-		Assert.Contains("SCORE: 0", Screen);
-		Assert.Contains("[btnHint] 3", Screen);
-		Assert.Contains("[btnSkip] 3", Screen);
+		AssertNewGame();
 	}
 
 	[Fact]
@@ -103,10 +108,7 @@ public class QuizTests : SceneTest
 		Assert.Contains("2", Screen);
 
 		Click("btnSkip");
-		Click("btnHint");
-		Click("btnSkip");
-		Click("btnHint");
-		Click("btnSkip");
+		UseHints(2);
 		Assert.Contains("[btnHint] +", Screen);
 		Click("btnHint");
 		Assert.Contains("Watch Ad", Buttons);
@@ -128,7 +130,7 @@ public class QuizTests : SceneTest
 	[Fact]
 	public void Watching_an_ad_gives_back_three_hints_or_offers_to_try_again()
 	{
-		UseUpHints();
+		UseHints(3);
 		Click("btnHint");
 		Ads.Ad.failToLoad = true;
 		Click("Watch Ad");
@@ -160,9 +162,7 @@ public class QuizTests : SceneTest
 		Assert.DoesNotContain("Maria", Screen);
 		Click("Try Again");
 		Assert.DoesNotContain("Try Again", Buttons);
-		Assert.Contains("LEVEL: 1", Screen);
-		Assert.Contains("[btnHint] 3", Screen);
-		Assert.Contains("[btnSkip] 3", Screen);
+		AssertNewGame();
 	}
 
 	[Fact]

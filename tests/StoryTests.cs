@@ -1,5 +1,6 @@
 using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class StoryTests : SceneTest
@@ -41,7 +42,10 @@ public class StoryTests : SceneTest
 		Assert.Equal(new[] { "Next", "Close" }, Buttons);
 		var page0 = Page;
 
-		Click("Next");
+		GameObject.Find("Controls").transform.FindChild("Next").GetComponent<Button>().onClick.Invoke();
+		Engine.Step();
+		Assert.DoesNotContain("Next", Buttons);
+		Play.Settle();
 		Assert.DoesNotContain(First, Screen);
 		Assert.NotEqual(page0, Page);
 		Assert.Equal(new[] { "Back", "Next", "Close" }, Buttons);
