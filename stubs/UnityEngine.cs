@@ -293,6 +293,14 @@ namespace UnityEngine
 
 		public bool isActiveAndEnabled { get { return enabled && !gameObject.destroyed && gameObject.activeInHierarchy; } }
 
+		/// <summary>A copy is a new object: its OnEnable is still to come.</summary>
+		internal override Component Clone()
+		{
+			var copy = (Behaviour)base.Clone();
+			copy.enabledState = false;
+			return copy;
+		}
+
 		/// <summary>The object has become active (on) or inactive in the hierarchy.</summary>
 		internal virtual void Enable(bool on)
 		{
@@ -308,7 +316,7 @@ namespace UnityEngine
 		internal override Component Clone()
 		{
 			var copy = (MonoBehaviour)base.Clone();
-			copy.started = copy.enabledState = false;
+			copy.started = false;
 			copy.routines = new List<Coroutine>();
 			copy.invokes = new List<(float, string)>();
 			return copy;
