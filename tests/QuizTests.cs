@@ -201,11 +201,11 @@ public class QuizTests : SceneTest
 	{
 		Click("Dropdown");
 		Click("Invite");
-		Assert.Contains("[FB] AppInvite", output.ToString().Split("[FB] LogInWithPublishPermissions")[1]);
+		Assert.Contains("[FB] AppInvite", AfterLogin(1));
 		FB.LogOut();
 		Click("Dropdown");
 		Click("Share");
-		Assert.Contains("[FB] ShareLink", output.ToString().Split("[FB] LogInWithPublishPermissions")[2]);
+		Assert.Contains("[FB] ShareLink", AfterLogin(2));
 	}
 
 	[Fact]

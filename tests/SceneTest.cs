@@ -33,6 +33,12 @@ public abstract class SceneTest
 		Assert.True(Play.Click(name), name + " is not on screen: " + string.Join(" | ", Screen));
 	}
 
+	/// <summary>What was printed after the nth login (from 1) finished.</summary>
+	protected string AfterLogin(int n)
+	{
+		return output.ToString().Split("[FB] LogInWithPublishPermissions")[n];
+	}
+
 	protected int Count(string printed)
 	{
 		return output.ToString().Split('\n').Count(l => l.Trim() == printed);

@@ -109,10 +109,10 @@ public class StoryTests : SceneTest
 		Click("Home");
 		Assert.DoesNotContain("Read", Buttons);
 		Click("Share");
-		Assert.Contains("[FB] ShareLink", output.ToString().Split("[FB] LogInWithPublishPermissions")[1]);
+		Assert.Contains("[FB] ShareLink", AfterLogin(1));
 		Facebook.Unity.FB.LogOut();
 		Click("Invite");
-		Assert.Contains("[FB] AppInvite", output.ToString().Split("[FB] LogInWithPublishPermissions")[2]);
+		Assert.Contains("[FB] AppInvite", AfterLogin(2));
 		Click("Back to Quiz");
 		Assert.Equal("MenuScene", Engine.loadedScene);
 	}
