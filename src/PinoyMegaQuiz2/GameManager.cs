@@ -27,7 +27,7 @@ namespace Calvevia.Games.PinoyMegaQuiz2
         //int
         private int skipCount = 3;
         private int hintCount = 3;
-        private int showInterstialAdCounter = 0;
+        private int showInterstitialAdCounter = 0;
 
         //misc
         private GameObject contentView;
@@ -195,10 +195,10 @@ namespace Calvevia.Games.PinoyMegaQuiz2
             SetQuestionaire();
             // Every third question shown, whether after a correct answer, a skip or a restart,
             // triggers an interstitial and restarts the count.
-            showInterstialAdCounter++;
-            if (showInterstialAdCounter == 3)
+            showInterstitialAdCounter++;
+            if (showInterstitialAdCounter == 3)
             {
-                showInterstialAdCounter = 0;
+                showInterstitialAdCounter = 0;
                 adManager.StartCoroutine(adManager.ShowInterstitial());
             }
             contentView.GetComponent<Animator>().SetTrigger("show");

@@ -140,11 +140,11 @@ namespace Calvevia.Games.PinoyMegaQuiz.HorrorStories{
 			btnNext.interactable = true;
 
 			// Integer division: 7 pages gives middle page 3, and 1 page gives 0.
-			int middlepPage = (story.pages.Count / 2);
+			int middlePage = (story.pages.Count / 2);
 
 			// These flags limit the middle-page and last-page ads to once per story. ShowStory
 			// resets them.
-			if (PlayerPrefs.GetInt ("ShowAdsOnMiddlePage") == 0 && (currentPage == middlepPage)) {
+			if (PlayerPrefs.GetInt ("ShowAdsOnMiddlePage") == 0 && (currentPage == middlePage)) {
 				PlayerPrefs.SetInt ("ShowAdsOnMiddlePage", 1);
 				adManager.StartCoroutine (adManager.ShowInterstitial ());
 			}

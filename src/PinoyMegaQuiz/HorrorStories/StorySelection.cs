@@ -7,7 +7,7 @@ using LitJson;
 namespace Calvevia.Games.PinoyMegaQuiz.HorrorStories{
 	public class StorySelection: MonoBehaviour
 	{
-		List<StoryView> storieViews;
+		List<StoryView> storyViews;
 		Stories dataStories;
 		int currentPage;
 
@@ -20,7 +20,7 @@ namespace Calvevia.Games.PinoyMegaQuiz.HorrorStories{
 		Button btnNext;
 
 		IEnumerator Start () {
-			storieViews = new List<StoryView>();
+			storyViews = new List<StoryView>();
 
 			btnBack.onClick.AddListener (() => {
 				PreviousPage();
@@ -52,12 +52,12 @@ namespace Calvevia.Games.PinoyMegaQuiz.HorrorStories{
 					// Appends the end marker to the last page once at load. A story with an empty
 					// pages list would throw here.
 					story.pages[story.pages.Count - 1] += "\n\n- END -";
-					storieViews.Add(sv);
+					storyViews.Add(sv);
 					sv.Initialize();
 				}
 			}
 			// Throws if no story loaded.
-			storieViews[0].ShowOnSelection(true);
+			storyViews[0].ShowOnSelection(true);
 		}
 
 		public void ShowStory(Story selectedStory){
@@ -73,18 +73,18 @@ namespace Calvevia.Games.PinoyMegaQuiz.HorrorStories{
 		}
 
 		void NextPage() {
-			if (currentPage < (storieViews.Count -1)) {
-				storieViews [currentPage].ShowOnSelection (false);
+			if (currentPage < (storyViews.Count -1)) {
+				storyViews [currentPage].ShowOnSelection (false);
 				currentPage++;
-				storieViews [currentPage].ShowOnSelection (true);
+				storyViews [currentPage].ShowOnSelection (true);
 			}
 		}
 
 		void PreviousPage() {
 			if (currentPage > 0) {
-				storieViews [currentPage].ShowOnSelection (false);
+				storyViews [currentPage].ShowOnSelection (false);
 				currentPage--;
-				storieViews [currentPage].ShowOnSelection (true);
+				storyViews [currentPage].ShowOnSelection (true);
 			}
 		}
 
