@@ -13,8 +13,7 @@ namespace Calvevia.Games.PinoyMegaQuiz2
             answer = _answer;
             // The letter name is drawn in orange with a dot before the choice text, so letter A
             // with "Manila" shows "A." then "Manila".
-            var value = string.Format("<color=#FF6409FF>{0}.</color>{1}", letter, answer);
-            transform.GetChild(0).GetComponent<TMPro.TextMeshProUGUI>().text = value;
+            transform.GetChild(0).GetComponent<TMPro.TextMeshProUGUI>().text = string.Format("<color=#FF6409FF>{0}.</color>{1}", letter, answer);
         }
     }
 }

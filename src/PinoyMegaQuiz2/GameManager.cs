@@ -252,7 +252,7 @@ namespace Calvevia.Games.PinoyMegaQuiz2
                 while (total != totalRemove)
                 {
                     var index = UnityEngine.Random.Range(0, 4);
-                    if (answers[index].GetComponent<Button>().interactable && !currentQuestionaire.choices[index].ToString().ToLower().Equals(currentQuestionaire.answer.ToLower()))
+                    if (answers[index].GetComponent<Button>().interactable && !currentQuestionaire.choices[index].ToLower().Equals(currentQuestionaire.answer.ToLower()))
                     {
                         answers[index].GetComponent<Button>().interactable = false;
                         answers[index].GetComponent<Button>().GetComponentInChildren<TMPro.TextMeshProUGUI>().text = string.Empty;

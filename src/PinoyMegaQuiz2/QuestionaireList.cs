@@ -34,7 +34,7 @@ namespace Calvevia.Games.PinoyMegaQuiz2
 		/// </summary>
 		public Questionaire GetQuestionaire() {
 			if (questionaires.Count > 0) {
-				Questionaire q = questionaires.First<Questionaire> ();
+				Questionaire q = questionaires.First ();
 				usedQuestionaires.Add (q);
 				questionaires.Remove (q);
 				return q;
