@@ -78,10 +78,9 @@ namespace Calvevia.Games.PinoyMegaQuiz2
 		/// </summary>
 		/// <param name="friend">Friend.</param>
 		void AddEntry(Friend friend) {
-			GameObject gameObject = Instantiate (frienddEntry);
-			gameObject.transform.SetParent (container.transform, false);
-			Entry ds = gameObject.GetComponent<Entry> ();
-			ds.Set (friend);
+			GameObject entry = Instantiate (frienddEntry);
+			entry.transform.SetParent (container.transform, false);
+			entry.GetComponent<Entry> ().Set (friend);
 		}
 
 		/// <summary>
