@@ -56,6 +56,11 @@ public class StoryTests : SceneTest
 		Click("Back");
 		Click("Back");
 		Assert.Equal(page0, Page);
+
+		// A story of two pages: Back shows on the last.
+		Object.FindObjectOfType<Calvevia.Games.PinoyMegaQuiz.HorrorStories.ReadStory>().story.pages.RemoveAt(1);
+		Click("Next");
+		Assert.Equal(new[] { "Back", "Close" }, Buttons);
 	}
 
 	[Fact]

@@ -87,6 +87,7 @@ namespace Calvevia.Games.PinoyMegaQuiz.HorrorStories{
 			} else if (currentPage == (story.pages.Count - 1)) {
 				
 				title.gameObject.SetActive(false);
+				btnBack.gameObject.SetActive (true);
 				btnNext.gameObject.SetActive (false);
 
 			} else {
