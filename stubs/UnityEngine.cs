@@ -152,10 +152,10 @@ namespace UnityEngine
 			return copy;
 		}
 
-		/// <summary>Takes effect at the end of the frame.</summary>
+		/// <summary>Takes effect at the end of the frame; a texture holds nothing to free.</summary>
 		public static void Destroy(Object obj)
 		{
-			Engine.destroyQueue.Add((GameObject)obj);
+			if (obj is GameObject go) Engine.destroyQueue.Add(go);
 		}
 
 		/// <summary>Active objects only.</summary>
@@ -353,6 +353,11 @@ namespace UnityEngine
 		public void Invoke(string methodName, float time)
 		{
 			invokes.Add((Time.time + time, methodName));
+		}
+
+		public void CancelInvoke(string methodName)
+		{
+			invokes.RemoveAll(i => i.method == methodName);
 		}
 	}
 

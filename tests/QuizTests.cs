@@ -6,6 +6,7 @@ using Calvevia.Games.PinoyMegaQuiz2;
 using Facebook.Unity;
 using LitJson;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class QuizTests : SceneTest
@@ -86,13 +87,14 @@ public class QuizTests : SceneTest
 	}
 
 	[Fact]
-	public void Final_answer_No_closes_the_popup_and_enables_the_choices()
+	public void Final_answer_No_closes_the_popup_and_keeps_the_hint()
 	{
 		Click("btnHint");
+		var left = Buttons.Where(letters.Contains).ToList();
 		Click(Right);
 		Click("No");
 		Assert.DoesNotContain("FINAL ANSWER?", Screen);
-		Assert.Equal(letters, Buttons.Where(letters.Contains));
+		Assert.Equal(left, Buttons.Where(letters.Contains));
 	}
 
 	[Fact]
@@ -118,7 +120,9 @@ public class QuizTests : SceneTest
 	public void A_skip_brings_a_new_question_until_none_are_left()
 	{
 		var question = Current;
-		Click("btnSkip");
+		GameObject.Find("btnSkip").GetComponent<Button>().onClick.Invoke();
+		Assert.DoesNotContain("btnSkip", Buttons);
+		Play.Settle();
 		Assert.NotEqual(question, Current);
 		Assert.Contains("[btnSkip] 2", Screen);
 		Click("btnSkip");
@@ -173,6 +177,15 @@ public class QuizTests : SceneTest
 		Click("Try Again");
 		Click("Share");
 		Assert.Contains(output.ToString().Split('\n'), l => l.StartsWith("[FB] API POST me/photos image (") && l.Contains("message=#pinoymegaquiz"));
+		Assert.DoesNotContain("Maria", Screen);
+
+		// Logged out by the time of the share: nothing is posted, and the popup can be closed.
+		Click("Try Again");
+		Answer(false);
+		Click("Try Again");
+		FB.LogOut();
+		Click("Share");
+		Click("Close");
 		Assert.DoesNotContain("Maria", Screen);
 	}
 

@@ -22,6 +22,9 @@ namespace Calvevia.Games.PinoyMegaQuiz2
             }
             else
             {
+                // A hide still under way ends now, so its Disable can't close the popup shown here.
+                CancelInvoke("Disable");
+                Disable();
                 this.gameObject.SetActive(show);
             }
         }

@@ -110,7 +110,11 @@ namespace Calvevia.Games.PinoyMegaQuiz2
             popups.finalAnswer.btnNo.onClick.AddListener(() =>
             {
                 popups.finalAnswer.Show(false);
-                ClearSelection();
+                // A used hint disables its button until GameStart; the two choices it removed stay disabled.
+                if (btnHint.interactable)
+                {
+                    ClearSelection();
+                }
             });
 
             popups.correctAnswer.btnContinue.onClick.AddListener(() =>
@@ -185,7 +189,7 @@ namespace Calvevia.Games.PinoyMegaQuiz2
             txtLevel.text = player.Level;
             txtScore.text = player.Score;
 
-            // The skip button is only re-enabled while skips remain; UseSkip disables it at zero.
+            // The skip button is only re-enabled while skips remain; UseSkip disables it on each skip.
             if (skipCount > 0)
             {
                 btnSkip.interactable = true;
@@ -285,10 +289,8 @@ namespace Calvevia.Games.PinoyMegaQuiz2
             {
                 skipCount -= 1;
                 btnSkip.transform.GetChild(0).GetComponentInChildren<TMPro.TextMeshProUGUI>().text = skipCount.ToString();
-                if (skipCount == 0)
-                {
-                    btnSkip.interactable = false;
-                }
+                // Disabled until GameStart, so one skip draws one question.
+                btnSkip.interactable = false;
                 contentView.GetComponent<Animator>().SetTrigger("hide");
                 Invoke("GameStart", 1.5F);
             }

@@ -128,17 +128,21 @@ namespace Calvevia.Games.PinoyMegaQuiz2
 			tex.Apply();
 
 			byte[] screenshot = tex.EncodeToPNG();
+			Destroy(tex);
 			// Format "u" gives a sortable UTC-style timestamp in the filename, for example
 			// quote2000-01-01 10:00:00Z.png.
 			string filename = "quote"+string.Format ("{0:u}", System.DateTime.Now)+".png";
 
-			// When logged out the capture is made but never uploaded, and Share and Close stay
-			// hidden.
+			// When logged out the capture is made but never uploaded, and Share and Close come
+			// back.
 			if (FB.IsLoggedIn) {
 				WWWForm wwwForm = new WWWForm();
 				wwwForm.AddBinaryData("image", screenshot, filename);
 				wwwForm.AddField ("message", "#pinoymegaquiz");
 				FB.API("me/photos", HttpMethod.POST, HandleResult, wwwForm);
+			} else {
+				btnShare.gameObject.SetActive(true);
+				btnClose.gameObject.SetActive(true);
 			}
 		}
 

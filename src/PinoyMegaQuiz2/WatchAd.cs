@@ -32,6 +32,9 @@ namespace Calvevia.Games.PinoyMegaQuiz2
 				// Deactivation waits 0.3 seconds so the hide animation can play first.
 				Invoke("DelayHide", 0.3f);
 			} else {
+				// A hide still under way ends now, so its DelayHide can't close the popup shown here.
+				CancelInvoke("DelayHide");
+				DelayHide();
 				gameObject.SetActive(b);
 			}
 		}
